@@ -19,7 +19,7 @@ namespace Diablo3Rank
         {
             // The cache folder also receives log.txt, profile.txt, downloaded icons and tooltip
             // text, so every path built elsewhere in this class starts from this value.
-            cachePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\diablo3cache";
+            cachePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "diablo3cache");
             logPath = cachePath;
             if (!Directory.Exists(cachePath))
                 Directory.CreateDirectory(cachePath);
@@ -195,7 +195,7 @@ namespace Diablo3Rank
 
                 // This path only points at the icon file; the icon itself is downloaded by the
                 // caller before this constructor runs.
-                iconPath = cachePath + "\\" + icon + ".png";
+                iconPath = Path.Combine(cachePath, icon + ".png");
 
                 // Slashes in the tooltip path are turned into underscores so the path can serve as
                 // a flat file name in the cache folder.
@@ -208,7 +208,7 @@ namespace Diablo3Rank
                 // Reads the file directly rather than using the string returned by the download.
                 // If the download failed and nothing was cached, this throws
                 // FileNotFoundException.
-                using (StreamReader sr = new StreamReader(cachePath + "\\" + tipurl.Replace("/", "_") + ".txt"))
+                using (StreamReader sr = new StreamReader(Path.Combine(cachePath, tipurl.Replace("/", "_") + ".txt")))
                 {
                     content = sr.ReadToEnd();
                     skillTip = content;
@@ -217,7 +217,7 @@ namespace Diablo3Rank
                 }
                 if (!string.IsNullOrEmpty(tipparam))
                 {
-                    using (StreamReader sr = new StreamReader(cachePath + "\\" + tipparam.Replace("/", "_") + ".txt"))
+                    using (StreamReader sr = new StreamReader(Path.Combine(cachePath, tipparam.Replace("/", "_") + ".txt")))
                     {
                         content = sr.ReadToEnd();
                         skillRune = content;
@@ -256,7 +256,7 @@ namespace Diablo3Rank
             lock (sync)
             {
 
-                using (StreamWriter sw = new StreamWriter(logPath+"\\log.txt", true))
+                using (StreamWriter sw = new StreamWriter(Path.Combine(logPath, "log.txt"), true))
                 {
                     sw.WriteLine(DateTime.Now.ToString()+":"+message);
                 }
@@ -272,7 +272,7 @@ namespace Diablo3Rank
         {
             WriteLog("Download text from " + url + " to " + localfile);
             string content = "";
-            string path = cachePath+"\\"+localfile;
+            string path = Path.Combine(cachePath, localfile);
             try
             {
                 int length = path.Length;
@@ -320,7 +320,7 @@ namespace Diablo3Rank
             WriteLog("Download binary from " + url + " to " + localfile);
             try
             {
-                string path = cachePath + "\\" + localfile;
+                string path = Path.Combine(cachePath, localfile);
                 int length = path.Length;
                 path = path.Substring(0, length > 200 ? 200 : length);
                 if (!File.Exists(path))
@@ -552,7 +552,7 @@ namespace Diablo3Rank
             {
                 if (itemList[key].DisplayColor == null) return null;
 
-                string tmpurl = AppDomain.CurrentDomain.BaseDirectory + "images\\" + itemList[key].DisplayColor + ".png";
+                string tmpurl = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images", itemList[key].DisplayColor + ".png");
                 return Image.FromFile(tmpurl);
             }
 
@@ -573,7 +573,7 @@ namespace Diablo3Rank
             {
                 if (!string.IsNullOrEmpty(itemList[key].ImageName))
                 {
-                    return Image.FromFile(cachePath + "\\" + itemList[key].ImageName);
+                    return Image.FromFile(Path.Combine(cachePath, itemList[key].ImageName));
                 }
                 return null;
             }
@@ -585,9 +585,9 @@ namespace Diablo3Rank
             /// </summary>
             public void Refresh()
             {
-                if (File.Exists(cachePath + "\\" + id.ToString() + ".json"))
+                if (File.Exists(Path.Combine(cachePath, id.ToString() + ".json")))
                 {
-                    File.Delete(cachePath + "\\" + id.ToString() + ".json");
+                    File.Delete(Path.Combine(cachePath, id.ToString() + ".json"));
                 }
                 PoppulateHeroData();
             }
@@ -829,7 +829,7 @@ namespace Diablo3Rank
                     // Resuming from the end of the image tag ensures the next IndexOf finds a
                     // later socket rather than the same one.
                     start=pos2;
-                    item.Socket.Add(cachePath+"\\"+localfile);
+                    item.Socket.Add(Path.Combine(cachePath, localfile));
                 }
                 return item;
             }
@@ -859,8 +859,8 @@ namespace Diablo3Rank
             {
                 get
                 {
-                    string tmpurl = "{2}{3}\\{0}_{1}_background.jpg";
-                    string url = string.Format(tmpurl, _class.Replace("-", "").ToLower(), male, AppDomain.CurrentDomain.BaseDirectory, "images");
+                    string tmpurl = "{0}_{1}_background.jpg";
+                    string url = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images", string.Format(tmpurl, _class.Replace("-", "").ToLower(), male));
                     return Image.FromFile(url);
                 }
             }
@@ -869,8 +869,8 @@ namespace Diablo3Rank
             {
                 get
                 {
-                    string tmpurl = "{2}{3}\\{0}_{1}.png";
-                    string url = string.Format(tmpurl, _class.Replace("-", "").ToLower(), male, AppDomain.CurrentDomain.BaseDirectory, "images");
+                    string tmpurl = "{0}_{1}.png";
+                    string url = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images", string.Format(tmpurl, _class.Replace("-", "").ToLower(), male));
                     return Image.FromFile(url);
                 }
             }
@@ -1219,7 +1219,7 @@ namespace Diablo3Rank
         /// </summary>
         public static void AddProfile(string area,string tag, string nickname)
         {
-            using (StreamWriter sw = new StreamWriter(cachePath + "\\profile.txt", true, Encoding.GetEncoding("gb2312")))
+            using (StreamWriter sw = new StreamWriter(Path.Combine(cachePath, "profile.txt"), true, Encoding.GetEncoding("gb2312")))
             {
                 sw.WriteLine(area+","+tag + "," + nickname);
             }
@@ -1232,7 +1232,7 @@ namespace Diablo3Rank
 
         public static List<string> GetProfiles()
         {
-            string file = cachePath + "\\profile.txt";
+            string file = Path.Combine(cachePath, "profile.txt");
             List<string> list = new List<string>();
             if (File.Exists(file))
             {

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Helper;
+using static Diablo3Rank.Helper;
 
 namespace Diablo3Rank
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Helper;
+using static Diablo3Rank.Helper;
 
 namespace Diablo3Rank
 {
@@ -42,6 +42,7 @@ namespace Diablo3Rank
             // The layout and every hit test below use fixed pixel positions, so the size is pinned
             // on every change.
             this.SizeChanged += new EventHandler(MainForm_SizeChanged);
+            this.Size = new Size(1203, 711);
             // This repeats the start position set in InitializeComponent.
             this.StartPosition = FormStartPosition.CenterScreen;
         }
@@ -283,9 +284,9 @@ namespace Diablo3Rank
                 offgc.Clear(this.BackColor);
                 // The background image is optional. Without it the frame keeps the plain
                 // BackColor.
-                if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "images\\background.jpg"))
+                if (System.IO.File.Exists(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images", "background.jpg")))
                 {
-                    using(var back = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "images\\background.jpg"))
+                    using(var back = Image.FromFile(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images", "background.jpg")))
                     {
                         offgc.DrawImage(back, 0, 0, this.Width, this.Height);
                     }
@@ -372,7 +373,7 @@ namespace Diablo3Rank
                     }
                     else
                     {
-                        using (var basicPic = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + "images\\basic.png"))
+                        using (var basicPic = Image.FromFile(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images", "basic.png")))
                         {
                             // The stat panel image starts at y 132, the same top used for the
                             // equipment panel and the stat layout below.

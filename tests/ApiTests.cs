@@ -1,0 +1,104 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Xunit;
+using static Diablo3Rank.Helper;
+
+namespace Diablo3Rank.Tests
+{
+    public class ApiTests
+    {
+        static Hero LoadLastPlayed(string line)
+        {
+            Profile profile = new Profile(line);
+            profile.PopulateInformation();
+            Hero hero = profile.LastPlayedHero;
+            hero.PoppulateHeroData();
+            return hero;
+        }
+
+        [Fact]
+        public void AccountSummaryListsHeroesLastPlayedAndKills()
+        {
+            Stand.Use();
+            Profile profile = new Profile("us,sampleuser#1000,示例玩家");
+            profile.PopulateInformation();
+            Assert.Equal(new[] { "莉拉", "阿拉里克" }, profile.HeroList.Select(h => h.Name));
+            Assert.Equal(1001, profile.LastPlayedHero.ID);
+            Assert.Equal("70 野蛮人(120)", profile.LastPlayedHero.LevelDescription);
+            Assert.Equal(123456, profile.MonstersKilled);
+            Assert.Equal("击杀精英总数：7890", profile.ProfileDescription2);
+            Assert.Equal("sampleuser，2位英雄", profile.ProfileDescription);
+        }
+
+        [Fact]
+        public void HeroDataReadsSkillsRunesStatsItemsColoursAndSockets()
+        {
+            Stand.Use();
+            Hero hero = LoadLastPlayed("eu,hunter#2000,猎手");
+            Assert.Equal("70 狩魔猎人(80)", hero.LevelDescription);
+            Assert.Equal(9, hero.SkillList.Count);
+            Assert.Equal(new[] { "飢餓之箭", "閃避射擊", "翻滾", "哨塔", "夥伴", "復仇之雨", "箭術", "彈道學", "穩定瞄準" },
+                hero.SkillList.Select(s => s.SkillName));
+            Assert.Equal("穿透", hero.SkillList[0].SkillName2);
+            Assert.Null(hero.SkillList[8].SkillName2);
+            Assert.True(File.Exists(hero.SkillList[8].IconPath));
+            Assert.Equal(201234, hero.Stat.Life);
+            Assert.Equal(1.6, hero.Stat.AttackSpeed);
+            Assert.Equal(0.41, hero.Stat.CritChance);
+            Assert.Equal(500, hero.Stat.ArcaneResist);
+            Assert.Equal(5432, hero.Stat.Dexterity);
+            Assert.Equal(100, hero.Stat.PrimaryResource);
+            Assert.Equal("長弓", hero.ItemList["mainhand"].Name);
+            Assert.Equal(Pens.Orange, hero.BorderBrushList["mainhand"]);
+            Assert.Equal(Pens.White, hero.BorderBrushList["legs"]);
+            Assert.NotNull(hero.ImageList["leftfinger"]);
+            Assert.Null(hero.ItemList["offhand"].DisplayColor);
+            Assert.Null(hero.BorderBackgroundList["offhand"]);
+            Assert.Equal(2, hero.ItemList["torso"].Socket.Count);
+            Assert.True(File.Exists(hero.ItemList["torso"].Socket[1]));
+            Assert.Empty(hero.ItemList["neck"].Socket);
+            Assert.NotNull(hero.Background);
+        }
+
+        [Fact]
+        public void ItemAndSkillTooltipsCarryTheirPages()
+        {
+            Stand.Use();
+            Hero hero = LoadLastPlayed("us,sampleuser#1000,示例玩家");
+            Assert.Contains("<h3 class=\"\">戰甲</h3>", hero.GetTooltip("torso"));
+            string page = hero.SkillList[1].Tooltip;
+            Assert.StartsWith("<html>", page);
+            Assert.Contains("<h3 class=\"\">順劈斬</h3>", page);
+            Assert.Contains("<h3 class=\"\">迴旋</h3>", page);
+        }
+
+        [Fact]
+        public void WrongFormatAndUnknownAccountAreRefusedWithTheirMessages()
+        {
+            Stand.Use();
+            Assert.Equal("profile格式不合法。应该是：地区,账号,昵称",
+                Assert.Throws<Exception>(() => new Profile("us,,昵称")).Message);
+            Assert.Equal("没找到这位基友，重新检查一下战网账号或者区域吧！",
+                Assert.Throws<Exception>(() => new Profile("us,nobody#1,昵称").PopulateInformation()).Message);
+        }
+
+        [Fact]
+        public void DownloadsAreReadFromTheCacheOnceFetched()
+        {
+            Stand.Use();
+            Hero online = LoadLastPlayed("us,sampleuser#1000,示例玩家");
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", ((IPEndPoint)closed.LocalEndpoint).Port);
+            closed.Stop();
+            Hero offline = LoadLastPlayed("us,sampleuser#1000,示例玩家");
+            Assert.Equal(online.SkillList.Select(s => s.SkillName), offline.SkillList.Select(s => s.SkillName));
+            Assert.Equal(online.Stat.Damage, offline.Stat.Damage);
+            Assert.Equal(online.ItemList["torso"].Socket, offline.ItemList["torso"].Socket);
+        }
+    }
+}
