@@ -580,8 +580,8 @@ namespace Diablo3Rank
 
             /// <summary>
             /// Deleting the cached JSON is the only way to get fresh data, because downloads never
-            /// overwrite cached files. Because itemList is not cleared, GetItemList returns early,
-            /// and skills are appended to skillList again.
+            /// overwrite cached files. The skill list and the slot dictionaries are emptied first, so
+            /// the whole hero page is read again from the new reply.
             /// </summary>
             public void Refresh()
             {
@@ -589,6 +589,11 @@ namespace Diablo3Rank
                 {
                     File.Delete(Path.Combine(cachePath, id.ToString() + ".json"));
                 }
+                skillList.Clear();
+                itemList.Clear();
+                imageList.Clear();
+                borderBackgroundList.Clear();
+                borderBrushList.Clear();
                 PoppulateHeroData();
             }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using Stubs;
 using Xunit;
 using static Diablo3Rank.Helper;
 
@@ -99,6 +100,23 @@ namespace Diablo3Rank.Tests
             Assert.Equal(online.SkillList.Select(s => s.SkillName), offline.SkillList.Select(s => s.SkillName));
             Assert.Equal(online.Stat.Damage, offline.Stat.Damage);
             Assert.Equal(online.ItemList["torso"].Socket, offline.ItemList["torso"].Socket);
+        }
+
+        [Fact]
+        public void RefreshReadsSkillsAndItemsFromTheNewReply()
+        {
+            Stand.Use();
+            Hero hero = LoadLastPlayed("us,sampleuser#1000,示例玩家");
+            string reply = Path.Combine("us.battle.net", "api", "d3", "profile", "sampleuser-1000", "hero", "1001");
+            string data = Stand.NewFolder();
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(data, reply)));
+            File.WriteAllText(Path.Combine(data, reply), File.ReadAllText(Path.Combine(Stand.Data, reply))
+                .Replace("skill/barbarian/bash", "skill/barbarian/cleave").Replace("鐵盔", "新盔"));
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", GameServerStub.Start(data));
+            hero.Refresh();
+            Assert.Equal(9, hero.SkillList.Count);
+            Assert.Equal("順劈斬", hero.SkillList[0].SkillName);
+            Assert.Equal("新盔", hero.ItemList["head"].Name);
         }
     }
 }
