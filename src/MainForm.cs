@@ -77,7 +77,7 @@ namespace Diablo3Rank
         /// The event also fires for exception objects that are not System.Exception, and those are
         /// ignored here.
         /// </summary>
-        void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
+        internal void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             if (e.ExceptionObject is Exception)
             {

@@ -13,7 +13,11 @@ namespace Diablo3Rank
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new MainForm());
+            MainForm mainForm = new MainForm();
+            // Errors on the UI thread reach Application.ThreadException, not the domain's
+            // UnhandledException, so they are handed on to MainForm's handler for it.
+            Application.ThreadException += (sender, e) => mainForm.CurrentDomain_UnhandledException(sender, new UnhandledExceptionEventArgs(e.Exception, false));
+            Application.Run(mainForm);
         }
     }
 }

@@ -50,39 +50,39 @@ namespace Stubs
             using (NetworkStream stream = client.GetStream())
             {
                 StreamReader reader = new StreamReader(stream, Encoding.ASCII);
-                string[] requestLine = (reader.ReadLine() ?? "").Split(' ');
-                while (!string.IsNullOrEmpty(reader.ReadLine())) { }
-
-                int status = 200;
-                byte[] body;
-                Uri url;
-                if (requestLine.Length < 2 || !Uri.TryCreate(requestLine[1], UriKind.Absolute, out url))
+                string line;
+                // One connection carries requests until the client closes it.
+                while ((line = reader.ReadLine()) != null)
                 {
-                    status = 400;
-                    body = new byte[0];
+                    string[] requestLine = line.Split(' ');
+                    while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                    byte[] body;
+                    int status = Resolve(requestLine.Length > 1 ? requestLine[1] : "", dataDir, out body);
+                    byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + (status == 200 ? " OK" : " Error")
+                        + "\r\nContent-Length: " + body.Length + "\r\n\r\n");
+                    stream.Write(head, 0, head.Length);
+                    stream.Write(body, 0, body.Length);
                 }
-                else
-                {
-                    string path = Uri.UnescapeDataString(url.AbsolutePath);
-                    string file = Path.Combine(dataDir, url.Host + path.Replace('/', Path.DirectorySeparatorChar));
-                    if (path.EndsWith("/")) file += "index";
-                    if (path.EndsWith(".png"))
-                        body = BlankPng();
-                    else if (File.Exists(file))
-                        body = File.ReadAllBytes(file);
-                    else if (path.StartsWith("/api/d3/profile/"))
-                        body = File.ReadAllBytes(Path.Combine(dataDir, "notfound.json"));
-                    else
-                    {
-                        status = 404;
-                        body = new byte[0];
-                    }
-                }
-                byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + (status == 200 ? " OK" : " Error")
-                    + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
-                stream.Write(head, 0, head.Length);
-                stream.Write(body, 0, body.Length);
             }
+        }
+
+        static int Resolve(string target, string dataDir, out byte[] body)
+        {
+            body = new byte[0];
+            Uri url;
+            if (!Uri.TryCreate(target, UriKind.Absolute, out url)) return 400;
+            string path = Uri.UnescapeDataString(url.AbsolutePath);
+            string file = Path.Combine(dataDir, url.Host + path.Replace('/', Path.DirectorySeparatorChar));
+            if (path.EndsWith("/")) file += "index";
+            if (path.EndsWith(".png"))
+                body = BlankPng();
+            else if (File.Exists(file))
+                body = File.ReadAllBytes(file);
+            else if (path.StartsWith("/api/d3/profile/"))
+                body = File.ReadAllBytes(Path.Combine(dataDir, "notfound.json"));
+            else
+                return 404;
+            return 200;
         }
 
         static byte[] BlankPng()
