@@ -49,6 +49,7 @@ namespace Stubs
             using (client)
             using (NetworkStream stream = client.GetStream())
             {
+                client.NoDelay = true;
                 StreamReader reader = new StreamReader(stream, Encoding.ASCII);
                 string line;
                 // One connection carries requests until the client closes it.
