@@ -31,8 +31,8 @@ namespace Diablo3Rank.Tests
             }
 
             public void Press(int x, int y) => OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
-            public void Move(int x, int y) => OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, x, y, 0));
-            public void Click(int x, int y)
+            public void DragTo(int x, int y) => OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, x, y, 0));
+            public void ClickAt(int x, int y)
             {
                 Press(x, y);
                 OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
@@ -82,18 +82,19 @@ namespace Diablo3Rank.Tests
         }
 
         [Fact]
-        public void PortraitOpensTheHeroWhoseSlotsAndSkillsOpenTooltipsAndTheArrowGoesHome()
+        public void PortraitOpensTheHeroPageWhoseTooltipsReloadAndArrowWork()
         {
             Stand.Use();
             using (Window window = Start())
             {
-                window.Click(60, 260);
-                Assert.NotNull(Dialog<TooltipForm>(() => window.Click(150, 400)));
-                Assert.NotNull(Dialog<TooltipForm>(() => window.Click(500, 90)));
-                Assert.NotNull(Dialog<TooltipForm>(() => window.Click(1050, 60)));
-                Assert.Null(Dialog<AboutForm>(() => window.Click(30, 690)));
-                window.Click(50, 60);
-                Assert.NotNull(Dialog<AboutForm>(() => window.Click(30, 690)));
+                window.ClickAt(60, 260);
+                Assert.NotNull(Dialog<TooltipForm>(() => window.ClickAt(150, 400)));
+                Assert.NotNull(Dialog<TooltipForm>(() => window.ClickAt(500, 90)));
+                Assert.NotNull(Dialog<TooltipForm>(() => window.ClickAt(1050, 60)));
+                window.ClickAt(1180, 690);
+                Assert.Null(Dialog<AboutForm>(() => window.ClickAt(30, 690)));
+                window.ClickAt(50, 60);
+                Assert.Equal(window.Text, Dialog<AboutForm>(() => window.ClickAt(30, 690)).nameLabel.Text);
             }
         }
 
@@ -103,7 +104,7 @@ namespace Diablo3Rank.Tests
             Stand.Use();
             using (Window window = Start())
             {
-                ProfileEditForm editor = Dialog<ProfileEditForm>(() => window.Click(1180, 690));
+                ProfileEditForm editor = Dialog<ProfileEditForm>(() => window.ClickAt(1180, 690));
                 Assert.Equal(new[] { "us,sampleuser#1000,示例玩家" }, editor.profileListBox.Items.Cast<string>());
             }
         }
@@ -129,7 +130,7 @@ namespace Diablo3Rank.Tests
         {
             Stand.Use();
             Window window = Start();
-            window.Click(1190, 20);
+            window.ClickAt(1190, 20);
             Assert.True(window.IsDisposed);
         }
 
@@ -141,7 +142,7 @@ namespace Diablo3Rank.Tests
             {
                 Point before = window.Location;
                 window.Press(400, 300);
-                window.Move(450, 330);
+                window.DragTo(450, 330);
                 Assert.Equal(new Point(before.X + 50, before.Y + 30), window.Location);
             }
         }
