@@ -42,6 +42,7 @@ namespace Diablo3Rank
             // The layout and every hit test below use fixed pixel positions, so the size is pinned
             // on every change.
             this.SizeChanged += new EventHandler(MainForm_SizeChanged);
+            // InitializeComponent autoscaled the size before the handler above was attached.
             this.Size = new Size(1203, 711);
             // This repeats the start position set in InitializeComponent.
             this.StartPosition = FormStartPosition.CenterScreen;

@@ -52,17 +52,23 @@ namespace Stubs
                 client.NoDelay = true;
                 StreamReader reader = new StreamReader(stream, Encoding.ASCII);
                 string line;
-                // One connection carries requests until the client closes it.
-                while ((line = reader.ReadLine()) != null)
+                try
                 {
-                    string[] requestLine = line.Split(' ');
-                    while (!string.IsNullOrEmpty(reader.ReadLine())) { }
-                    byte[] body;
-                    int status = Resolve(requestLine.Length > 1 ? requestLine[1] : "", dataDir, out body);
-                    byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + (status == 200 ? " OK" : " Error")
-                        + "\r\nContent-Length: " + body.Length + "\r\n\r\n");
-                    stream.Write(head, 0, head.Length);
-                    stream.Write(body, 0, body.Length);
+                    // One connection carries requests until the client closes or drops it.
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        string[] requestLine = line.Split(' ');
+                        while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                        byte[] body;
+                        int status = Resolve(requestLine.Length > 1 ? requestLine[1] : "", dataDir, out body);
+                        byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + (status == 200 ? " OK" : " Error")
+                            + "\r\nContent-Length: " + body.Length + "\r\n\r\n");
+                        stream.Write(head, 0, head.Length);
+                        stream.Write(body, 0, body.Length);
+                    }
+                }
+                catch (IOException)
+                {
                 }
             }
         }
