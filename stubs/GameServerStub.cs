@@ -16,6 +16,8 @@ namespace Stubs
 {
     public static class GameServerStub
     {
+        static readonly byte[] blankPng = BlankPng();
+
         static void Main(string[] args)
         {
             int port = Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), args.Length > 0 ? int.Parse(args[0]) : 8888);
@@ -82,7 +84,7 @@ namespace Stubs
             string file = Path.Combine(dataDir, url.Host + path.Replace('/', Path.DirectorySeparatorChar));
             if (path.EndsWith("/")) file += "index";
             if (path.EndsWith(".png"))
-                body = BlankPng();
+                body = blankPng;
             else if (File.Exists(file))
                 body = File.ReadAllBytes(file);
             else if (path.StartsWith("/api/d3/profile/"))
