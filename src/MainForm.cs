@@ -486,9 +486,7 @@ namespace Diablo3Rank
                                 offgc.DrawString(string.Format("{0:f2}%", currentHero.Stat.CritDamage * 100), contFont, Brushes.White, new Rectangle(152 + oleft, 531 + otop, 122, 27), alignFar);
                                 offgc.DrawString(string.Format("{0}-{1}", currentHero.Stat.BlockAmountMin, currentHero.Stat.BlockAmountMax),
                                     contFont, Brushes.White, new Rectangle(449 + oleft, 79 + otop, 122, 27), alignFar);
-                                // BlockChance is printed as stored, without the × 100 applied to
-                                // the other percentages.
-                                offgc.DrawString(string.Format("{0:f1}%", currentHero.Stat.BlockChance), contFont, Brushes.White, new Rectangle(449 + oleft, 121 + otop, 122, 27), alignFar);
+                                offgc.DrawString(string.Format("{0:f1}%", currentHero.Stat.BlockChance * 100), contFont, Brushes.White, new Rectangle(449 + oleft, 121 + otop, 122, 27), alignFar);
                                 offgc.DrawString(string.Format("{0:f2}%", currentHero.Stat.DamageReduction * 100), contFont, Brushes.White, new Rectangle(449 + oleft, 163 + otop, 122, 27), alignFar);
                                 offgc.DrawString(string.Format("{0:N0}", currentHero.Stat.PhysicalResist), contFont, Brushes.White, new Rectangle(449 + oleft, 206 + otop, 122, 27), alignFar);
                                 offgc.DrawString(string.Format("{0:N0}", currentHero.Stat.ArcaneResist), contFont, Brushes.White, new Rectangle(449 + oleft, 420 + otop, 122, 27), alignFar);
