@@ -196,6 +196,8 @@ namespace Diablo3Rank
                 // This path only points at the icon file; the icon itself is downloaded by the
                 // caller before this constructor runs.
                 iconPath = Path.Combine(cachePath, icon + ".png");
+                // An empty skill slot has no tooltip path, so there is nothing to download or read.
+                if (string.IsNullOrEmpty(tipurl)) return;
 
                 // Slashes in the tooltip path are turned into underscores so the path can serve as
                 // a flat file name in the cache folder.
@@ -288,11 +290,13 @@ namespace Diablo3Rank
                     {
                         using (StreamReader sr = new StreamReader(resStream))
                         {
-                            // The response is written to disk and then re-read below, so both
-                            // fresh and cached calls return the same text.
+                            // The response is read whole before the cache file is opened, so a
+                            // download that breaks off leaves no file. It is then written to disk
+                            // and re-read below, so both fresh and cached calls return the same text.
+                            content = sr.ReadToEnd();
                             using (StreamWriter sw = new StreamWriter(path))
                             {
-                                sw.Write(sr.ReadToEnd());
+                                sw.Write(content);
                             }
                         }
                     }
@@ -607,6 +611,11 @@ namespace Diablo3Rank
                 stat = new Stat();
                 string url = string.Format("http://{2}.battle.net/api/d3/profile/{0}/hero/{1}", profile.Tag.Replace("#", "-"), id,profile.Area);
                 string content = DownloadTextWithCache(url, id.ToString() + ".json");
+                // The same failed-download rule as in GetItemList, which reads this reply too.
+                if (content.Length < 1000)
+                {
+                    throw new Exception("网络不给力，下载装备有问题啊！");
+                }
                 int a = 0;
                 paragonLevel = Convert.ToInt32(GetValue(content, "\"paragonLevel\" :", ref a));
 
@@ -623,7 +632,7 @@ namespace Diablo3Rank
                 string valuestr = content.Substring(start + head.Length, end - start - head.Length - tail.Length + 1).Trim();
                 int index = 0;
                 // Exactly six active slots are read. If fewer icon keys exist, GetValue returns
-                // "", and a Skill is still built from the empty values.
+                // "", and a Skill with no tooltip is still built from the empty values.
                 while (index < 6)
                 {
                     string icon = GetValue(valuestr, "\"icon\" : ", ref a);

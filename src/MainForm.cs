@@ -104,7 +104,8 @@ namespace Diablo3Rank
             // Paints straight away, not through Invalidate, because the work below runs on the UI
             // thread and no queued paint would run until it ended. loading is already true, so the
             // frame shows the loading text.
-            this.MainForm_Paint(this, new PaintEventArgs(this.CreateGraphics(), this.ClientRectangle));
+            using (Graphics graphics = this.CreateGraphics())
+                this.MainForm_Paint(this, new PaintEventArgs(graphics, this.ClientRectangle));
             profiles = Helper.GetProfiles();
 
             // With no saved profiles, a sample account is stored so the home grid has an entry.
@@ -167,7 +168,8 @@ namespace Diablo3Rank
                     currentProfile = new Profile(profiles[offset]);
                     currentName = currentProfile.NickName;
                     this.Cursor = Cursors.WaitCursor;
-                    this.MainForm_Paint(this, new PaintEventArgs(this.CreateGraphics(), this.ClientRectangle));
+                    using (Graphics graphics = this.CreateGraphics())
+                        this.MainForm_Paint(this, new PaintEventArgs(graphics, this.ClientRectangle));
                     Helper.WriteLog("draw end");
                     currentProfile.PopulateInformation();
                     // The hero's full data is fetched only after its profile is populated, because
@@ -209,13 +211,16 @@ namespace Diablo3Rank
                         curitem = key;
                         // ShowDialog blocks until the tooltip closes. The loop then goes on
                         // testing the remaining items.
-                        new TooltipForm(currentHero.GetTooltip(key)).ShowDialog();
+                        using (var tooltip = new TooltipForm(currentHero.GetTooltip(key)))
+                            tooltip.ShowDialog();
                         curlocation = new Point(clickX, clickY);
                     }
                 }
             }
-            else if (clickY >= 16 && clickY <= 120 && !athome)
+            else if (clickX >= 320 && clickX < 1140 && clickY >= 16 && clickY <= 120 && !athome)
             {
+                // Only the skill columns, from x 320 to the end of the third passive's at 1140, open
+                // a tooltip.
                 // The six active skills sit in three columns of 160 px from x 320, with two rows
                 // of 56 px from y 20, using the same 2 × column + row index as the icons drawn in
                 // MainForm_Paint. A click at (500, 90) gives column 1 and row 1, so skill 3.
@@ -224,14 +229,16 @@ namespace Diablo3Rank
                     var hoffset = (clickX - 320) / 160;
                     var woffset = (clickY - 20) / 56;
                     var offset = 2 * hoffset + woffset;
-                    new TooltipForm(currentHero.SkillList[offset]).ShowDialog();
+                    using (var tooltip = new TooltipForm(currentHero.SkillList[offset]))
+                        tooltip.ShowDialog();
                 }
                 else
                 {
                     // The three passive skills sit 100 px apart from x 840 and are stored after
                     // the six actives, hence the + 6. A click at x 1050 gives 2, so skill 8.
                     var offset = (clickX - 840) / 100;
-                    new TooltipForm(currentHero.SkillList[offset + 6]).ShowDialog();
+                    using (var tooltip = new TooltipForm(currentHero.SkillList[offset + 6]))
+                        tooltip.ShowDialog();
                 }
             }
             else if (clickX >= this.Width - 64 && clickY >= this.Height - 64)
@@ -240,7 +247,8 @@ namespace Diablo3Rank
                 {
                     // The profile list is read again for the editor. The next paint reloads it
                     // again, so edits made there appear in the grid.
-                    new ProfileEditForm(Helper.GetProfiles()).ShowDialog();
+                    using (var editor = new ProfileEditForm(Helper.GetProfiles()))
+                        editor.ShowDialog();
                     this.Invalidate();
                 }
                 else
@@ -248,7 +256,8 @@ namespace Diablo3Rank
                     loading = true;
                     this.Cursor = Cursors.WaitCursor;
                     // Reloading the hero uses the same synchronous loading frame as opening it.
-                    this.MainForm_Paint(this, new PaintEventArgs(this.CreateGraphics(), this.ClientRectangle));
+                    using (Graphics graphics = this.CreateGraphics())
+                        this.MainForm_Paint(this, new PaintEventArgs(graphics, this.ClientRectangle));
                     currentHero.Refresh();
                     loading = false;
                     this.Cursor = Cursors.Default;
@@ -257,7 +266,8 @@ namespace Diablo3Rank
             }
             else if (clickX <= 56 && clickX >= 16 && clickY >= (this.Height - 64) && athome)
             {
-                new AboutForm().ShowDialog();
+                using (var about = new AboutForm())
+                    about.ShowDialog();
             }
         }
 
@@ -531,11 +541,13 @@ namespace Diablo3Rank
 
                             }
                         }
-                        // Slots 6 to 8 are passives. Every one is drawn from its IconPath, which
-                        // must exist on disk or Image.FromFile throws.
+                        // Slots 6 to 8 are passives. Those with no icon are left blank; the others
+                        // are drawn from their IconPath, which must exist on disk or Image.FromFile
+                        // throws.
                         for (var k = 0; k < 3; k++)
                         {
                             var skill = currentHero.SkillList[k + 6];
+                            if (string.IsNullOrEmpty(skill.Icon)) continue;
                             using (var image = Image.FromFile(skill.IconPath))
                             {
                                 offgc.DrawImage(image, 840 + 100 * k, 38);

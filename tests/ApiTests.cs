@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using Stubs;
 using Xunit;
 using static Diablo3Rank.Helper;
@@ -66,6 +68,22 @@ namespace Diablo3Rank.Tests
         }
 
         [Fact]
+        public void HeroWithFewerSkillsKeepsEmptySlots()
+        {
+            string cache = Stand.Use();
+            string reply = File.ReadAllText(Path.Combine(Stand.Data, "us.battle.net", "api", "d3", "profile", "sampleuser-1000", "hero", "1001"));
+            int revenge = reply.IndexOf("}, {\n\"skill\" : {\n\"slug\" : \"revenge\"");
+            reply = reply.Remove(revenge, reply.IndexOf("} ],\n\"passive\"") - revenge);
+            int weaponsMaster = reply.IndexOf("}, {\n\"skill\" : {\n\"slug\" : \"weapons-master\"");
+            reply = reply.Remove(weaponsMaster, reply.IndexOf("} ]\n},\n\"items\"") - weaponsMaster);
+            File.WriteAllText(Path.Combine(cache, "1001.json"), reply);
+            Hero hero = LoadLastPlayed("us,sampleuser#1000,示例玩家");
+            Assert.Equal(new[] { "猛擊", "順劈斬", "跳躍", "踐踏", null, null, "無情", "鋼鐵意志", null },
+                hero.SkillList.Select(s => s.SkillName));
+            Assert.Equal("", hero.SkillList[8].Icon);
+        }
+
+        [Fact]
         public void ItemAndSkillTooltipsCarryTheirPages()
         {
             Stand.Use();
@@ -100,6 +118,41 @@ namespace Diablo3Rank.Tests
             Assert.Equal(online.SkillList.Select(s => s.SkillName), offline.SkillList.Select(s => s.SkillName));
             Assert.Equal(online.Stat.Damage, offline.Stat.Damage);
             Assert.Equal(online.ItemList["torso"].Socket, offline.ItemList["torso"].Socket);
+        }
+
+        /// <summary>
+        /// A proxy that answers one request with its headers and the start of the body, then drops
+        /// the connection. Returns its port.
+        /// </summary>
+        static int DroppingProxy()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            new Thread(() =>
+            {
+                Socket client = listener.AcceptSocket();
+                StreamReader reader = new StreamReader(new NetworkStream(client));
+                while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                client.Send(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 1000\r\n\r\n{"));
+                Thread.Sleep(500);
+                client.LingerState = new LingerOption(true, 0);
+                client.Close();
+                listener.Stop();
+            }) { IsBackground = true }.Start();
+            return ((IPEndPoint)listener.LocalEndpoint).Port;
+        }
+
+        [Fact]
+        public void ADownloadThatBreaksOffIsNotCached()
+        {
+            Stand.Use();
+            IWebProxy stand = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", DroppingProxy());
+            new Profile("us,sampleuser#1000,示例玩家").PopulateInformation();
+            WebRequest.DefaultWebProxy = stand;
+            Profile profile = new Profile("us,sampleuser#1000,示例玩家");
+            profile.PopulateInformation();
+            Assert.Equal(2, profile.HeroNumber);
         }
 
         [Fact]

@@ -91,6 +91,8 @@ namespace Diablo3Rank.Tests
                 Assert.NotNull(Dialog<TooltipForm>(() => window.ClickAt(150, 400)));
                 Assert.NotNull(Dialog<TooltipForm>(() => window.ClickAt(500, 90)));
                 Assert.NotNull(Dialog<TooltipForm>(() => window.ClickAt(1050, 60)));
+                Assert.Null(Dialog<TooltipForm>(() => window.ClickAt(130, 50)));
+                Assert.Null(Dialog<TooltipForm>(() => window.ClickAt(1145, 60)));
                 window.ClickAt(1180, 690);
                 Assert.Null(Dialog<AboutForm>(() => window.ClickAt(30, 690)));
                 window.ClickAt(50, 60);
