@@ -171,15 +171,29 @@ namespace Diablo3Rank
                     using (Graphics graphics = this.CreateGraphics())
                         this.MainForm_Paint(this, new PaintEventArgs(graphics, this.ClientRectangle));
                     Helper.WriteLog("draw end");
-                    currentProfile.PopulateInformation();
-                    // The hero's full data is fetched only after its profile is populated, because
-                    // it comes from LastPlayedHero.
-                    currentHero = currentProfile.LastPlayedHero;
-                    currentHero.PoppulateHeroData();
-                    Helper.WriteLog("data end");
-                    loading = false;
-                    this.Cursor = Cursors.Default;
-                    this.Invalidate();
+                    try
+                    {
+                        currentProfile.PopulateInformation();
+                        // The hero's full data is fetched only after its profile is populated,
+                        // because it comes from LastPlayedHero.
+                        currentHero = currentProfile.LastPlayedHero;
+                        currentHero.PoppulateHeroData();
+                        Helper.WriteLog("data end");
+                    }
+                    catch
+                    {
+                        // A hero that failed to load can't be drawn, so the home page comes back
+                        // and the error goes on to the error box.
+                        athome = true;
+                        throw;
+                    }
+                    finally
+                    {
+                        // Cleared on failure too, or every later click would be ignored.
+                        loading = false;
+                        this.Cursor = Cursors.Default;
+                        this.Invalidate();
+                    }
                     Helper.WriteLog("redraw");
                 }
             }
@@ -258,10 +272,22 @@ namespace Diablo3Rank
                     // Reloading the hero uses the same synchronous loading frame as opening it.
                     using (Graphics graphics = this.CreateGraphics())
                         this.MainForm_Paint(this, new PaintEventArgs(graphics, this.ClientRectangle));
-                    currentHero.Refresh();
-                    loading = false;
-                    this.Cursor = Cursors.Default;
-                    this.Invalidate();
+                    try
+                    {
+                        currentHero.Refresh();
+                    }
+                    catch
+                    {
+                        // As when opening it: a hero that failed to reload goes back home.
+                        athome = true;
+                        throw;
+                    }
+                    finally
+                    {
+                        loading = false;
+                        this.Cursor = Cursors.Default;
+                        this.Invalidate();
+                    }
                 }
             }
             else if (clickX <= 56 && clickX >= 16 && clickY >= (this.Height - 64) && athome)

@@ -110,10 +110,7 @@ namespace Diablo3Rank.Tests
         {
             Stand.Use();
             Hero online = LoadLastPlayed("us,sampleuser#1000,示例玩家");
-            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
-            closed.Start();
-            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", ((IPEndPoint)closed.LocalEndpoint).Port);
-            closed.Stop();
+            Stand.Unreachable();
             Hero offline = LoadLastPlayed("us,sampleuser#1000,示例玩家");
             Assert.Equal(online.SkillList.Select(s => s.SkillName), offline.SkillList.Select(s => s.SkillName));
             Assert.Equal(online.Stat.Damage, offline.Stat.Damage);

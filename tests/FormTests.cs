@@ -101,6 +101,20 @@ namespace Diablo3Rank.Tests
         }
 
         [Fact]
+        public void AHeroThatFailsToLoadGoesBackHomeWhereClicksWork()
+        {
+            Stand.Use();
+            using (Window window = Start())
+            {
+                window.ClickAt(60, 260);
+                Stand.Unreachable();
+                Assert.Throws<Exception>(() => window.ClickAt(1180, 690));
+                Assert.Throws<Exception>(() => window.ClickAt(60, 260));
+                Assert.NotNull(Dialog<AboutForm>(() => window.ClickAt(30, 690)));
+            }
+        }
+
+        [Fact]
         public void PlusOpensTheEditorWithTheSavedAccounts()
         {
             Stand.Use();

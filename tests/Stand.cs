@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using Stubs;
 using Xunit;
 
@@ -22,6 +23,17 @@ namespace Diablo3Rank.Tests
             string folder = Path.Combine(Path.GetTempPath(), "d3test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             return folder;
+        }
+
+        /// <summary>
+        /// Proxies through a closed port, as if the game's servers could not be reached.
+        /// </summary>
+        public static void Unreachable()
+        {
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", ((IPEndPoint)closed.LocalEndpoint).Port);
+            closed.Stop();
         }
 
         /// <summary>
