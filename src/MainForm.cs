@@ -392,8 +392,10 @@ namespace Diablo3Rank
                             profile.PopulateInformation();
                             // The portrait positions must match the hit grid in MainForm_MouseUp:
                             // index i goes to column i / 2 at 180 px and row i % 2 at 200 px.
-                            // Index 3 lands at (212, 410).
-                            offgc.DrawImage(profile.LastPlayedHero.HeadPicture, new Point(32 + 180 * (i / 2), 210 + 200 * (i % 2)));
+                            // Index 3 lands at (212, 410). An account with no hero, or whose summary
+                            // could not be downloaded, shows its nickname alone.
+                            if (profile.LastPlayedHero != null)
+                                offgc.DrawImage(profile.LastPlayedHero.HeadPicture, new Point(32 + 180 * (i / 2), 210 + 200 * (i % 2)));
                             using (var cnFont = new Font("SimSun", 16))
                             {
                                 var size = offgc.MeasureString(profile.NickName, cnFont);

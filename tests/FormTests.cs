@@ -82,6 +82,16 @@ namespace Diablo3Rank.Tests
         }
 
         [Fact]
+        public void FirstStartWithoutTheServersShowsHomeAndStillCloses()
+        {
+            Stand.Use();
+            Stand.Unreachable();
+            Window window = Start();
+            window.ClickAt(1190, 20);
+            Assert.True(window.IsDisposed);
+        }
+
+        [Fact]
         public void PortraitOpensTheHeroPageWhoseTooltipsReloadAndArrowWork()
         {
             Stand.Use();
