@@ -233,8 +233,8 @@ namespace Diablo3Rank
             }
             else if (clickX >= 320 && clickX < 1140 && clickY >= 16 && clickY <= 120 && !athome)
             {
-                // Only the skill columns, from x 320 to the end of the third passive's at 1140, open
-                // a tooltip.
+                // Only clicks over the skill columns, from x 320 to 1140 where the third passive's
+                // ends, open a tooltip.
                 // The six active skills sit in three columns of 160 px from x 320, with two rows
                 // of 56 px from y 20, using the same 2 × column + row index as the icons drawn in
                 // MainForm_Paint. A click at (500, 90) gives column 1 and row 1, so skill 3.
