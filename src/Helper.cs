@@ -215,7 +215,7 @@ namespace Diablo3Rank
                     content = sr.ReadToEnd();
                     skillTip = content;
                     tooltip += content;
-                    skillName = GetSKillName(content);
+                    skillName = GetSkillName(content);
                 }
                 if (!string.IsNullOrEmpty(tipparam))
                 {
@@ -224,7 +224,7 @@ namespace Diablo3Rank
                         content = sr.ReadToEnd();
                         skillRune = content;
                         tooltip = tooltip + "\r\n" + content;
-                        skillName2 = GetSKillName(content);
+                        skillName2 = GetSkillName(content);
                     }
                 }
             }
@@ -233,7 +233,7 @@ namespace Diablo3Rank
             /// Returns the text between the first &lt;h3 class=""&gt; and the following
             /// &lt;/h3&gt;. If the heading is missing, the negative indexes make Substring throw.
             /// </summary>
-            private string GetSKillName(string content)
+            private string GetSkillName(string content)
             {
                 string head = "<h3 class=\"\">";
                 string tail = "</h3>";
@@ -598,7 +598,7 @@ namespace Diablo3Rank
                 imageList.Clear();
                 borderBackgroundList.Clear();
                 borderBrushList.Clear();
-                PoppulateHeroData();
+                PopulateHeroData();
             }
 
             /// <summary>
@@ -606,7 +606,7 @@ namespace Diablo3Rank
             /// loads equipment. It returns early, leaving later sections unset, when a section
             /// header is missing.
             /// </summary>
-            public void PoppulateHeroData()
+            public void PopulateHeroData()
             {
                 stat = new Stat();
                 string url = string.Format("http://{2}.battle.net/api/d3/profile/{0}/hero/{1}", profile.Tag.Replace("#", "-"), id,profile.Area);
@@ -1045,10 +1045,10 @@ namespace Diablo3Rank
                 int start = content.IndexOf(head);
                 if (start < 0) return;
                 int end = content.IndexOf(tail, start);
-                string heros = content.Substring(start + head.Length, end - start - head.Length - tail.Length).Trim();
+                string heroes = content.Substring(start + head.Length, end - start - head.Length - tail.Length).Trim();
                 // Heroes are split on ", {", so the first fragment keeps its leading brace;
                 // GetValue does not depend on it.
-                string[] lines = heros.Split(new string[] { ", {" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] lines = heroes.Split(new string[] { ", {" }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < lines.Length; i++)
                 {
                     string value = lines[i];

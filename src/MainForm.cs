@@ -177,7 +177,7 @@ namespace Diablo3Rank
                         // The hero's full data is fetched only after its profile is populated,
                         // because it comes from LastPlayedHero.
                         currentHero = currentProfile.LastPlayedHero;
-                        currentHero.PoppulateHeroData();
+                        currentHero.PopulateHeroData();
                         Helper.WriteLog("data end");
                     }
                     catch

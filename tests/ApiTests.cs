@@ -19,7 +19,7 @@ namespace Diablo3Rank.Tests
             Profile profile = new Profile(line);
             profile.PopulateInformation();
             Hero hero = profile.LastPlayedHero;
-            hero.PoppulateHeroData();
+            hero.PopulateHeroData();
             return hero;
         }
 
