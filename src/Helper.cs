@@ -124,7 +124,7 @@ namespace Diablo3Rank
 
             string iconPath;
             string skillName;
-            string skillName2;
+            string runeName;
             string tooltip;
             string skillTip;
             string skillRune;
@@ -154,9 +154,9 @@ namespace Diablo3Rank
                 get { return skillName; }
             }
 
-            public string SkillName2
+            public string RuneName
             {
-                get { return skillName2; }
+                get { return runeName; }
             }
 
             public string SkillTip
@@ -224,7 +224,7 @@ namespace Diablo3Rank
                         content = sr.ReadToEnd();
                         skillRune = content;
                         tooltip = tooltip + "\r\n" + content;
-                        skillName2 = GetSkillName(content);
+                        runeName = GetSkillName(content);
                     }
                 }
             }
@@ -357,7 +357,7 @@ namespace Diablo3Rank
             string name;
             int level;
             string _class;
-            string male;
+            string gender;
             int paragonLevel;
             Stat stat;
 
@@ -421,13 +421,13 @@ namespace Diablo3Rank
 
             Dictionary<string, Rectangle> imageRect = new Dictionary<string, Rectangle>();
             public Hero(int id, string name, int level,
-                string _class, string male, int paragonLevel, Profile profile)
+                string _class, string gender, int paragonLevel, Profile profile)
             {
                 this.id = id;
                 this.name = name;
                 this.level = level;
                 this._class = _class;
-                this.male = male;
+                this.gender = gender;
                 this.paragonLevel = paragonLevel;
                 this.profile = profile;
 
@@ -556,8 +556,8 @@ namespace Diablo3Rank
             {
                 if (itemList[key].DisplayColor == null) return null;
 
-                string tmpurl = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images", itemList[key].DisplayColor + ".png");
-                return Image.FromFile(tmpurl);
+                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images", itemList[key].DisplayColor + ".png");
+                return Image.FromFile(path);
             }
 
             /// <summary>
@@ -616,11 +616,11 @@ namespace Diablo3Rank
                 {
                     throw new Exception("网络不给力，下载装备有问题啊！");
                 }
-                int a = 0;
-                paragonLevel = Convert.ToInt32(GetValue(content, "\"paragonLevel\" :", ref a));
+                int cursor = 0;
+                paragonLevel = Convert.ToInt32(GetValue(content, "\"paragonLevel\" :", ref cursor));
 
                 //找主动技能
-                a = 0;
+                cursor = 0;
                 // Section markers match literal "\n" layout in the API reply, so any change in
                 // whitespace makes IndexOf miss.
                 string head = "{\n\"active\" : [";
@@ -635,16 +635,16 @@ namespace Diablo3Rank
                 // "", and a Skill with no tooltip is still built from the empty values.
                 while (index < 6)
                 {
-                    string icon = GetValue(valuestr, "\"icon\" : ", ref a);
-                    string url2 = string.Format("http://media.blizzard.com/d3/icons/skills/42/{0}.png", icon);
-                    DownloadBinaryWithCache(url2, icon + ".png");
-                    // Each a++ moves the cursor past the comma just found, so the next key search
+                    string icon = GetValue(valuestr, "\"icon\" : ", ref cursor);
+                    string iconUrl = string.Format("http://media.blizzard.com/d3/icons/skills/42/{0}.png", icon);
+                    DownloadBinaryWithCache(iconUrl, icon + ".png");
+                    // Each cursor++ steps past the comma just found, so the next key search
                     // starts after it.
-                    a++;
-                    string tipurl = GetValue(valuestr, "\"tooltipUrl\" : ", ref a);
-                    a++;
-                    string tipparam = GetValue(valuestr, "\"tooltipParams\" : ", ref a);
-                    a++;
+                    cursor++;
+                    string tipurl = GetValue(valuestr, "\"tooltipUrl\" : ", ref cursor);
+                    cursor++;
+                    string tipparam = GetValue(valuestr, "\"tooltipParams\" : ", ref cursor);
+                    cursor++;
                     skillList.Add(new Skill(icon, tipurl, tipparam));
                     index++;
                 }
@@ -656,18 +656,18 @@ namespace Diablo3Rank
                 end = content.IndexOf(tail, start + head.Length + 1);
                 valuestr = content.Substring(start + head.Length, end - start - head.Length - tail.Length + 1).Trim();
                 //找被动技能
-                a = 0;
+                cursor = 0;
                 index = 0;
                 // Passive skills carry no rune, so tipparam is passed as "" and Skill skips the
                 // second tooltip.
                 while (index < 3)
                 {
-                    string icon = GetValue(valuestr, "\"icon\" : ", ref a);
-                    string url2 = string.Format("http://media.blizzard.com/d3/icons/skills/42/{0}.png", icon);
-                    DownloadBinaryWithCache(url2, icon + ".png");
-                    a++;
-                    string tipurl = GetValue(valuestr, "\"tooltipUrl\" : ", ref a);
-                    a++;
+                    string icon = GetValue(valuestr, "\"icon\" : ", ref cursor);
+                    string iconUrl = string.Format("http://media.blizzard.com/d3/icons/skills/42/{0}.png", icon);
+                    DownloadBinaryWithCache(iconUrl, icon + ".png");
+                    cursor++;
+                    string tipurl = GetValue(valuestr, "\"tooltipUrl\" : ", ref cursor);
+                    cursor++;
                     skillList.Add(new Skill(icon, tipurl, ""));
                     index++;
                 }
@@ -812,14 +812,11 @@ namespace Diablo3Rank
 
                 DownloadBinaryWithCache(url, localfilename);
 
-                string tmppath = tooltipParams;
-                string tipurl = "http://tw.battle.net/d3/zh/tooltip/item/" + tmppath;
-
-                string tooltipContent = GetTooltipInternal(tmppath,icon+".png");
+                string tooltipContent = GetTooltipInternal(tooltipParams,icon+".png");
 
                 // Lowercasing the key bridges camel-case API names such as "mainHand" to imageRect
                 // keys such as "mainhand".
-                item = new Item(key, name, localfilename, displayColor, icon + ".png", tmppath, tmppath + ".txt", "",imageRect[key.ToLower()]);
+                item = new Item(key, name, localfilename, displayColor, icon + ".png", tooltipParams, tooltipParams + ".txt", "",imageRect[key.ToLower()]);
 
                 string head = "<li class=\"d3-color-white full-socket\">";
                 start=0;
@@ -850,13 +847,12 @@ namespace Diablo3Rank
 
             private string GetTooltipInternal(string tippath, string imagename)
             {
-                string tooltipContent = "";
                 string tipurl = "http://tw.battle.net/d3/zh/tooltip/item/" + tippath;
-                tooltipContent = DownloadTextWithCache(tipurl, tippath + ".txt");
+                string tooltipContent = DownloadTextWithCache(tipurl, tippath + ".txt");
 
-                StringBuilder sr = new StringBuilder();
-                sr.AppendLine(tooltipContent);
-                return sr.ToString();
+                StringBuilder sb = new StringBuilder();
+                sb.AppendLine(tooltipContent);
+                return sb.ToString();
             }
 
             public string GetTooltip(string key)
@@ -873,9 +869,9 @@ namespace Diablo3Rank
             {
                 get
                 {
-                    string tmpurl = "{0}_{1}_background.jpg";
-                    string url = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images", string.Format(tmpurl, _class.Replace("-", "").ToLower(), male));
-                    return Image.FromFile(url);
+                    string format = "{0}_{1}_background.jpg";
+                    string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images", string.Format(format, _class.Replace("-", "").ToLower(), gender));
+                    return Image.FromFile(path);
                 }
             }
 
@@ -883,9 +879,9 @@ namespace Diablo3Rank
             {
                 get
                 {
-                    string tmpurl = "{0}_{1}.png";
-                    string url = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images", string.Format(tmpurl, _class.Replace("-", "").ToLower(), male));
-                    return Image.FromFile(url);
+                    string format = "{0}_{1}.png";
+                    string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "images", string.Format(format, _class.Replace("-", "").ToLower(), gender));
+                    return Image.FromFile(path);
                 }
             }
 
@@ -1056,22 +1052,20 @@ namespace Diablo3Rank
                     string name = GetValue(value, "\"name\" : ");
                     string level = GetValue(value, "\"level\" : ");
                     string _class = GetValue(value, "\"class\" : ");
-                    string male = GetValue(value, "\"gender\" : ");
+                    string gender = GetValue(value, "\"gender\" : ");
                     string paragonLevel = GetValue(value, "\"paragonLevel\" : ");
 
                     string updateTime = GetValue(value, "\"last-updated\" : ");
                     // Only checks that last-updated is an integer; the converted time is unused.
                     DateTime t = DateTime.FromBinary(Convert.ToInt64(updateTime));
-                    Hero hero = new Diablo3Rank.Helper.Hero(Convert.ToInt32(id),
-                        name, Convert.ToInt32(level), _class, male == "0" ? "male" : "female",
+                    Hero hero = new Hero(Convert.ToInt32(id),
+                        name, Convert.ToInt32(level), _class, gender == "0" ? "male" : "female",
                         Convert.ToInt32(paragonLevel), this);
 
 
                     heroList.Add(hero);
                 }
 
-                head = "\"kills\" : ";
-                tail = "}";
                 // These keys are searched across the whole reply, so the first occurrence anywhere
                 // wins.
                 monstersKilled = Convert.ToInt32(GetValue(content, "\"monsters\" : "));
@@ -1126,7 +1120,6 @@ namespace Diablo3Rank
             {
                 get
                 {
-                    string result = string.Empty;
                     int pos = tag.IndexOf("#");
                     // Throws when the tag has no '#', because IndexOf returns -1.
                     return string.Format("{0}，{1}位英雄", tag.Substring(0, pos), heroList.Count);
@@ -1137,9 +1130,7 @@ namespace Diablo3Rank
             {
                 get
                 {
-                    string result = string.Empty;
-                    result = string.Format("击杀精英总数：{0}",  elitesKilled);
-                    return result;
+                    return string.Format("击杀精英总数：{0}",  elitesKilled);
                 }
             }
 

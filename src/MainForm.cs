@@ -563,7 +563,7 @@ namespace Diablo3Rank
                                     using (var sfont = new Font("SimSun", 9, FontStyle.Bold))
                                     {
                                         offgc.DrawString(skill.SkillName, sfont, Brushes.White, 372 + 160 * (k / 2), 24 + 56 * (k % 2));
-                                        offgc.DrawString(skill.SkillName2, sfont, Brushes.Gray, 372 + 160 * (k / 2), 48 + 56 * (k % 2));
+                                        offgc.DrawString(skill.RuneName, sfont, Brushes.Gray, 372 + 160 * (k / 2), 48 + 56 * (k % 2));
                                     }
                                 }
 

@@ -46,8 +46,8 @@ namespace Diablo3Rank.Tests
             Assert.Equal(9, hero.SkillList.Count);
             Assert.Equal(new[] { "飢餓之箭", "閃避射擊", "翻滾", "哨塔", "夥伴", "復仇之雨", "箭術", "彈道學", "穩定瞄準" },
                 hero.SkillList.Select(s => s.SkillName));
-            Assert.Equal("穿透", hero.SkillList[0].SkillName2);
-            Assert.Null(hero.SkillList[8].SkillName2);
+            Assert.Equal("穿透", hero.SkillList[0].RuneName);
+            Assert.Null(hero.SkillList[8].RuneName);
             Assert.True(File.Exists(hero.SkillList[8].IconPath));
             Assert.Equal(201234, hero.Stat.Life);
             Assert.Equal(1.6, hero.Stat.AttackSpeed);
