@@ -153,13 +153,12 @@ namespace Diablo3Rank
                 // Profiles fill the grid column by column, two per column, so the index is 2 ×
                 // column + row. A click at (250, 450) gives column 218 / 180 = 1 and row 240 / 200
                 // = 1, so profile 3.
-                var hoffset = (clickX - 32) / 180;
-                var woffset = (clickY - 210) / 200;
-                var offset = 2 * hoffset + woffset;
+                var column = (clickX - 32) / 180;
+                var row = (clickY - 210) / 200;
+                var offset = 2 * column + row;
                 // Cells past the last profile do nothing.
                 if (offset < profiles.Count)
                 {
-                    string[] xx = profiles[offset].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     Helper.WriteLog("click");
                     // loading and athome are set before the synchronous paint, so that frame shows
                     // the summoning text for this profile rather than the grid.
@@ -240,9 +239,9 @@ namespace Diablo3Rank
                 // MainForm_Paint. A click at (500, 90) gives column 1 and row 1, so skill 3.
                 if (clickX < 840)
                 {
-                    var hoffset = (clickX - 320) / 160;
-                    var woffset = (clickY - 20) / 56;
-                    var offset = 2 * hoffset + woffset;
+                    var column = (clickX - 320) / 160;
+                    var row = (clickY - 20) / 56;
+                    var offset = 2 * column + row;
                     using (var tooltip = new TooltipForm(currentHero.SkillList[offset]))
                         tooltip.ShowDialog();
                 }
@@ -335,16 +334,16 @@ namespace Diablo3Rank
                 }
                 if (athome)
                 {
-                    using (var courFont = new Font("Palatino Linotype", 44, FontStyle.Bold))
+                    using (var headingFont = new Font("Palatino Linotype", 44, FontStyle.Bold))
                     {
-                        offgc.DrawString("大菠萝3 狗熊榜", courFont, Brushes.White, 322, 24);
+                        offgc.DrawString("大菠萝3 狗熊榜", headingFont, Brushes.White, 322, 24);
                     }
                 }
                 else
                 {
-                    using (var aliFont = new Font("Palatino Linotype", 24, FontStyle.Bold))
+                    using (var nameFont = new Font("Palatino Linotype", 24, FontStyle.Bold))
                     {
-                        offgc.DrawString(currentName, aliFont, Brushes.White, 124, 40);
+                        offgc.DrawString(currentName, nameFont, Brushes.White, 124, 40);
                     }
                     using (var pen = new Pen(Color.White, 3))
                     {
@@ -551,11 +550,7 @@ namespace Diablo3Rank
                         for (var k = 0; k < 6; k++)
                         {
                             var skill = currentHero.SkillList[k];
-                            if (string.IsNullOrEmpty(skill.Icon))
-                            {
-
-                            }
-                            else
+                            if (!string.IsNullOrEmpty(skill.Icon))
                             {
                                 using (var image = Image.FromFile(skill.IconPath))
                                 {
