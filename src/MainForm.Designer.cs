@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-using static Diablo3Rank.Helper;
-
 namespace Diablo3Rank
 {
     partial class MainForm
